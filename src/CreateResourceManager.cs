@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+public class CreateResourceManager : Form
+{
+	public const int DefaultWidth = 150;
+	public const int StepAmount = 10;
+	public const float ScaleFactor = 3.5f;
+
+	public static bool IsBusy;
+	public static bool IsActive;
+	public static List<DisplayOptions> ActiveItems;
+	public static object PendingSelection;
+	public static bool IsDirty;
+
+	public object Components;
+	public object Canvas;
+	public object Timeline;
+	public object PreviousButton;
+	public object ImagePanel;
+	public object SearchBox;
+	public object ZoomInButton;
+	public object ZoomOutButton;
+	public object HelpLabel;
+	public object StatusLabel;
+	public object StopButton;
+	public object PlayButton;
+	public object PauseButton;
+	public object TitleLabel;
+	public object NextButton;
+	public object MenuBar;
+	public object RefreshButton;
+	public object SaveButton;
+	public object ZoomLabel;
+	public object ProgressBar;
+	public object TimeLabel;
+	public object FileMenu;
+	public object EditMenu;
+	public object HelpMenu;
+
+	/// <summary>
+	/// Static fields like this one hold state shared by every instance and read through the Module1
+	/// accessors.
+	/// </summary>
+	public static object ActiveMainForm;
+	public static object CurrentScreen;
+	public static new object BackgroundImage;
+	public static object ThumbnailImage;
+	/// <summary>
+	/// The sign of this value sets the scroll direction and Reverse flips it.
+	/// </summary>
+	public static int StepSize;
+	public static object ActiveTimeline;
+	/// <summary>
+	/// Holds the current text position, which Advance moves by StepSize.
+	/// </summary>
+	public static int ZoomLevel;
+	public static object BufferGraphics;
+	public static object OverlayGraphics;
+	public static Rectangle ClientBounds;
+	public static new Rectangle RestoreBounds;
+
+	public static Action<DisplayOptions> MarkDirtyAction;
+	public static Action<DisplayOptions> MarkChangedAction;
+	public static Action<DisplayOptions> MarkRefreshedAction;
+	public static Func<DisplayOptions, int> ItemWidthSelector;
+	public static Func<DisplayOptions, int> ItemHeightSelector;
+	public static Func<DisplayOptions, int> ItemOrderSelector;
+
+	// Dispose the form
+	protected override void Dispose(bool disposing)
+	{
+		// Frees the components container only on explicit disposal.
+		if (disposing && Components != null)
+		{
+			((IDisposable) Components).Dispose();
+		}
+		base.Dispose(disposing);
+	}
+}

@@ -1,0 +1,8 @@
+public class OnPlayPauseClicked
+{
+    public static object ResourceSource;
+    /// <summary>
+    /// Null here means the resource lookups in Module1 use the current UI culture.
+    /// </summary>
+    public static object ResourceCulture;
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+public enum OutputKind
+{
+    /// <summary>
+    /// None is zero, so an unassigned or default OutputKind field reads as None.
+    /// </summary>
+    None,
+    Low,
+    Medium,
+    High
+}
