@@ -14,6 +14,10 @@ public class CreateResourceManager : Form
 	public static List<DisplayOptions> ActiveItems;
 	public static object PendingSelection;
 	public static bool IsDirty;
+	/// <summary>
+	/// Advance steps a second.
+	/// </summary>
+	public static int Speed;
 
 	public object Components;
 	public object Canvas;
@@ -68,6 +72,11 @@ public class CreateResourceManager : Form
 	public static Func<DisplayOptions, int> ItemWidthSelector;
 	public static Func<DisplayOptions, int> ItemHeightSelector;
 	public static Func<DisplayOptions, int> ItemOrderSelector;
+
+	public CreateResourceManager()
+	{
+		Module1.InitializeMainForm(this);
+	}
 
 	// Dispose the form
 	protected override void Dispose(bool disposing)

@@ -61,6 +61,18 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
         return Module1.GetDefaultAction(this).IsApplicable(kind);
     }
 
+    public virtual bool IsApplicable(OutputKind kind)
+    {
+        return HasAction(kind);
+    }
+
+    public virtual Image GetImage(OutputKind kind)
+    {
+        // While the strip is its own default action it has no image of its own.
+        if ((object)Module1.GetDefaultAction(this) == this) { return null; }
+        return Module1.GetDefaultAction(this).GetImage(kind);
+    }
+
     public virtual void BeginRefresh()
     {
         Module1.ChangePendingCount(this, true);

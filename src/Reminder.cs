@@ -85,6 +85,14 @@ public class IconAction : IAction
     {
         return true;
     }
+
+    /// <summary>
+    /// The icon drawn at the square size of the kind.
+    /// </summary>
+    public Image GetImage(OutputKind kind)
+    {
+        return new Bitmap(((Icon)Icon).ToBitmap(), Module1.GetIconSize(kind));
+    }
 }
 
 public class TransitionEventArgs : CancelEventArgs
