@@ -118,14 +118,14 @@ public static partial class Module1
     public static void OnStopClicked(object form, object sender, EventArgs e) { Stop(false); }
 
     /// <summary>
-    /// Play, stop, save, navigation and refresh follow the flag, while pause and zoom take the
+    /// Play, save, navigation and refresh follow the flag, while pause, stop and zoom take the
     /// opposite state.
     /// </summary>
     public static void SetButtonsEnabled(object form, bool enabled)
     {
         ((ToolStripItem)((CreateResourceManager)form).PlayButton).Enabled = enabled;
         ((ToolStripItem)((CreateResourceManager)form).PauseButton).Enabled = !enabled;
-        ((ToolStripItem)((CreateResourceManager)form).StopButton).Enabled = enabled;
+        ((ToolStripItem)((CreateResourceManager)form).StopButton).Enabled = !enabled;
         ((ToolStripItem)((CreateResourceManager)form).SaveButton).Enabled = enabled;
         ((ToolStripItem)((CreateResourceManager)form).NextButton).Enabled = enabled;
         ((ToolStripItem)((CreateResourceManager)form).PreviousButton).Enabled = enabled;
