@@ -84,7 +84,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
         // go negative.
         if (!Module1.IsUpdating(this)) { throw new NotSupportedException(); }
         Module1.ChangePendingCount(this, false);
-        if (Module1.GetRefreshPending(this))
+        if (!Module1.IsUpdating(this) && Module1.GetRefreshPending(this))
         {
             Module1.SetRefreshPending(this, false);
             // The pending flag is cleared even when refresh is false, so that deferred redraw is

@@ -40,7 +40,10 @@ public class ToolbarTests
         Assert.Null(first.Image);
 
         strip.BeginRefresh();
+        strip.BeginRefresh();
         Module1.AddAction(strip, second, SystemIcons.Application);
+        strip.EndRefresh(true);
+        Assert.Null(second.Image);
         strip.EndRefresh(true);
         Assert.NotNull(second.Image);
     }
