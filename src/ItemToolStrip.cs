@@ -89,7 +89,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
             Module1.SetRefreshPending(this, false);
             // The pending flag is cleared even when refresh is false, so that deferred redraw is
             // dropped.
-            if (!Module1.IsUpdating(this) && refresh) { Module1.RefreshStrip(this); }
+            if (refresh) { Module1.RefreshStrip(this); }
         }
     }
 }
