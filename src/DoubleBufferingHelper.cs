@@ -4,7 +4,7 @@ using System.Windows.Forms;
 /// <summary>
 /// Toggles the protected Control.DoubleBuffered property on any control from outside.
 /// </summary>
-public class DoubleBufferingHelper : ComputeCrc32
+public class DoubleBufferingHelper : BaseForm
 {
 	public static void SetDoubleBuffered(Control control, bool enabled)
 	{

@@ -11,22 +11,22 @@ public static partial class Module1
     public static void Main()
     {
         Application.EnableVisualStyles();
-        Application.Run(new CreateResourceManager());
+        Application.Run(new MainForm());
     }
 
     public static ResourceManager GetResourceManager()
     {
         // Made once, on first use.
-        if (OnPlayPauseClicked.ResourceSource == null)
+        if (Resources.ResourceSource == null)
         {
-            OnPlayPauseClicked.ResourceSource = CreateManager("Resources", typeof(Module1).Assembly);
+            Resources.ResourceSource = CreateManager("Resources", typeof(Module1).Assembly);
         }
-        return (ResourceManager)OnPlayPauseClicked.ResourceSource;
+        return (ResourceManager)Resources.ResourceSource;
     }
 
     // Scrolling speed, in Advance steps a second.
-    public static int GetSpeed() { return CreateResourceManager.Speed; }
-    public static void SetSpeed(int value) { CreateResourceManager.Speed = value; }
+    public static int GetSpeed() { return MainForm.Speed; }
+    public static void SetSpeed(int value) { MainForm.Speed = value; }
 
     public static void ResetPlayback()
     {
@@ -40,7 +40,7 @@ public static partial class Module1
     /// </summary>
     public static void InitializeMainForm(object form)
     {
-        var main = (CreateResourceManager)form;
+        var main = (MainForm)form;
         SetMainForm(main);
         main.Components = new Container();
         main.Text = "Text Scroller";
@@ -69,7 +69,7 @@ public static partial class Module1
         toolbar.Items.Add((ToolStripItem)main.ZoomLabel);
 
         main.Canvas = new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
-        var timeline = new OnPreviousClicked { Dock = DockStyle.Bottom, Height = OnPreviousClicked.BarWidth, BackColor = SystemColors.ControlDark };
+        var timeline = new TimelineControl { Dock = DockStyle.Bottom, Height = TimelineControl.BarWidth, BackColor = SystemColors.ControlDark };
         main.Timeline = timeline;
         SetActiveTimeline(timeline);
 
@@ -124,13 +124,13 @@ public static partial class Module1
     /// </summary>
     public static void OnPlayClicked(object form, object sender, EventArgs e)
     {
-        var lines = ((TextBox)((CreateResourceManager)form).Canvas).Lines;
+        var lines = ((TextBox)((MainForm)form).Canvas).Lines;
         var items = new List<DisplayOptions>();
         for (var i = 0; i < lines.Length; i++) { items.Add(new DisplayOptions { Label = lines[i], Index = i }); }
-        CreateResourceManager.ActiveItems = items;
-        var screen = new DecodeResourceString();
-        CreateResourceManager.PendingSelection = screen;
-        CreateResourceManager.IsActive = true;
+        MainForm.ActiveItems = items;
+        var screen = new ScreenForm();
+        MainForm.PendingSelection = screen;
+        MainForm.IsActive = true;
         GetActiveTimeline().StartTime = DateTime.Now;
         GetActiveTimeline().IsPaused = false;
         SetButtonsEnabled(form, false);
@@ -142,7 +142,7 @@ public static partial class Module1
         ((Timer)sender).Interval = 1000 / GetSpeed();
         if (!GetIsActive() || GetActiveTimeline().IsPaused) { return; }
         Advance();
-        ((Control)CreateResourceManager.PendingSelection).Invalidate();
+        ((Control)MainForm.PendingSelection).Invalidate();
     }
 
     /// <summary>
@@ -150,7 +150,7 @@ public static partial class Module1
     /// </summary>
     public static void OnTimelineMouseDown(object timeline, object sender, MouseEventArgs e)
     {
-        if (e.Button == MouseButtons.Right) { ((OnPreviousClicked)timeline).SkipNextToggle = true; }
+        if (e.Button == MouseButtons.Right) { ((TimelineControl)timeline).SkipNextToggle = true; }
     }
 
     /// <summary>
@@ -158,10 +158,10 @@ public static partial class Module1
     /// </summary>
     public static void Stop(bool closing)
     {
-        var screen = (Form)CreateResourceManager.PendingSelection;
+        var screen = (Form)MainForm.PendingSelection;
         // Cleared before the screen closes, so that its FormClosed does not stop again.
-        CreateResourceManager.PendingSelection = null;
-        CreateResourceManager.IsActive = false;
+        MainForm.PendingSelection = null;
+        MainForm.IsActive = false;
         if (screen != null) { screen.Close(); }
         if (closing) { return; }
         SetZoomLevel(0);
@@ -173,7 +173,7 @@ public static partial class Module1
     /// </summary>
     public static void InitializeScreenForm(object form)
     {
-        var screen = (DecodeResourceString)form;
+        var screen = (ScreenForm)form;
         screen.FormBorderStyle = FormBorderStyle.None;
         screen.StartPosition = FormStartPosition.Manual;
         screen.Bounds = GetCurrentScreen().Bounds;
@@ -188,9 +188,9 @@ public static partial class Module1
     public static void OnScreenPaint(object form, object sender, PaintEventArgs e)
     {
         if (GetBackgroundImage() != null) { e.Graphics.DrawImage(GetBackgroundImage(), ((Control)form).ClientRectangle); }
-        if (CreateResourceManager.ActiveItems == null) { return; }
+        if (MainForm.ActiveItems == null) { return; }
         var font = GetDisplayFont();
-        foreach (DisplayOptions item in CreateResourceManager.ActiveItems)
+        foreach (DisplayOptions item in MainForm.ActiveItems)
         {
             e.Graphics.DrawString(item.Label, font, Brushes.White, 0, item.Index * font.Height - GetZoomLevel());
         }
@@ -204,13 +204,13 @@ public static partial class Module1
     public static void OnScreenClosed(object form, object sender, FormClosedEventArgs e)
     {
         // Closed by hand while it is the show's window.
-        if (CreateResourceManager.PendingSelection == form) { Stop(false); }
+        if (MainForm.PendingSelection == form) { Stop(false); }
     }
 
     public static void RefreshItem(object item)
     {
         MarkRefreshed((DisplayOptions)item);
-        if (CreateResourceManager.PendingSelection != null) { ((Control)CreateResourceManager.PendingSelection).Invalidate(); }
+        if (MainForm.PendingSelection != null) { ((Control)MainForm.PendingSelection).Invalidate(); }
     }
 
     /// <summary>

@@ -10,14 +10,14 @@ using System.Windows.Forms;
 public static partial class Module1
 {
     // Main form shared by the whole program.
-    public static CreateResourceManager GetMainForm() { return (CreateResourceManager)CreateResourceManager.ActiveMainForm; }
+    public static MainForm GetMainForm() { return (MainForm)MainForm.ActiveMainForm; }
     /// <summary>
     /// The form is held in a static field, so every caller of GetMainForm sees the last form set
     /// here.
     /// </summary>
-    public static void SetMainForm(CreateResourceManager form) { CreateResourceManager.ActiveMainForm = form; }
+    public static void SetMainForm(MainForm form) { MainForm.ActiveMainForm = form; }
 
-    public static bool GetIsActive() { return CreateResourceManager.IsActive; }
+    public static bool GetIsActive() { return MainForm.IsActive; }
 
     public static Font GetDisplayFont() { return GetTextFont(); }
 
@@ -28,7 +28,7 @@ public static partial class Module1
     {
         // Clearing the item list first means later font changes skip the per-item refresh until a
         // new list is set.
-        CreateResourceManager.ActiveItems = null;
+        MainForm.ActiveItems = null;
         SetBackgroundImage(null);
         SetThumbnailImage(null);
         ResetPlayback();
@@ -37,36 +37,36 @@ public static partial class Module1
     }
 
     // Screen to display the text on.
-    public static Screen GetCurrentScreen() { return (Screen)CreateResourceManager.CurrentScreen; }
-    public static void SetCurrentScreen(Screen screen) { CreateResourceManager.CurrentScreen = screen; }
+    public static Screen GetCurrentScreen() { return (Screen)MainForm.CurrentScreen; }
+    public static void SetCurrentScreen(Screen screen) { MainForm.CurrentScreen = screen; }
 
-    public static Image GetBackgroundImage() { return (Image)CreateResourceManager.BackgroundImage; }
-    public static void SetBackgroundImage(Image image) { CreateResourceManager.BackgroundImage = image; }
+    public static Image GetBackgroundImage() { return (Image)MainForm.BackgroundImage; }
+    public static void SetBackgroundImage(Image image) { MainForm.BackgroundImage = image; }
 
-    public static Image GetThumbnailImage() { return (Image)CreateResourceManager.ThumbnailImage; }
-    public static void SetThumbnailImage(Image image) { CreateResourceManager.ThumbnailImage = image; }
+    public static Image GetThumbnailImage() { return (Image)MainForm.ThumbnailImage; }
+    public static void SetThumbnailImage(Image image) { MainForm.ThumbnailImage = image; }
 
-    public static int GetStepSize() { return CreateResourceManager.StepSize; }
-    public static void SetStepSize(int value) { CreateResourceManager.StepSize = value; }
+    public static int GetStepSize() { return MainForm.StepSize; }
+    public static void SetStepSize(int value) { MainForm.StepSize = value; }
 
-    public static OnPreviousClicked GetActiveTimeline() { return (OnPreviousClicked)CreateResourceManager.ActiveTimeline; }
-    public static void SetActiveTimeline(OnPreviousClicked timeline) { CreateResourceManager.ActiveTimeline = timeline; }
+    public static TimelineControl GetActiveTimeline() { return (TimelineControl)MainForm.ActiveTimeline; }
+    public static void SetActiveTimeline(TimelineControl timeline) { MainForm.ActiveTimeline = timeline; }
 
     // Current text position.
-    public static int GetZoomLevel() { return CreateResourceManager.ZoomLevel; }
-    public static void SetZoomLevel(int value) { CreateResourceManager.ZoomLevel = value; }
+    public static int GetZoomLevel() { return MainForm.ZoomLevel; }
+    public static void SetZoomLevel(int value) { MainForm.ZoomLevel = value; }
 
     // GDI+ custom graphics
-    public static Graphics GetBufferGraphics() { return (Graphics)CreateResourceManager.BufferGraphics; }
-    public static void SetBufferGraphics(Graphics graphics) { CreateResourceManager.BufferGraphics = graphics; }
-    public static Graphics GetOverlayGraphics() { return (Graphics)CreateResourceManager.OverlayGraphics; }
-    public static void SetOverlayGraphics(Graphics graphics) { CreateResourceManager.OverlayGraphics = graphics; }
+    public static Graphics GetBufferGraphics() { return (Graphics)MainForm.BufferGraphics; }
+    public static void SetBufferGraphics(Graphics graphics) { MainForm.BufferGraphics = graphics; }
+    public static Graphics GetOverlayGraphics() { return (Graphics)MainForm.OverlayGraphics; }
+    public static void SetOverlayGraphics(Graphics graphics) { MainForm.OverlayGraphics = graphics; }
 
     // Contents painting rectangle.
-    public static Rectangle GetClientBounds() { return CreateResourceManager.ClientBounds; }
-    public static void SetClientBounds(Rectangle bounds) { CreateResourceManager.ClientBounds = bounds; }
-    public static Rectangle GetRestoreBounds() { return CreateResourceManager.RestoreBounds; }
-    public static void SetRestoreBounds(Rectangle bounds) { CreateResourceManager.RestoreBounds = bounds; }
+    public static Rectangle GetClientBounds() { return MainForm.ClientBounds; }
+    public static void SetClientBounds(Rectangle bounds) { MainForm.ClientBounds = bounds; }
+    public static Rectangle GetRestoreBounds() { return MainForm.RestoreBounds; }
+    public static void SetRestoreBounds(Rectangle bounds) { MainForm.RestoreBounds = bounds; }
 
     /// <summary>
     /// Closing passes true to Stop, while the toolbar stop button passes false.
@@ -87,7 +87,7 @@ public static partial class Module1
     public static void Reverse()
     {
         // With no pending selection this does nothing at all, not even a pause.
-        if (CreateResourceManager.PendingSelection == null) { return; }
+        if (MainForm.PendingSelection == null) { return; }
         GetActiveTimeline().IsPaused = true;
         // Negating flips the direction each time, for example 10 becomes -10 and back to 10.
         SetStepSize(-GetStepSize());
@@ -123,15 +123,15 @@ public static partial class Module1
     /// </summary>
     public static void SetButtonsEnabled(object form, bool enabled)
     {
-        ((ToolStripItem)((CreateResourceManager)form).PlayButton).Enabled = enabled;
-        ((ToolStripItem)((CreateResourceManager)form).PauseButton).Enabled = !enabled;
-        ((ToolStripItem)((CreateResourceManager)form).StopButton).Enabled = !enabled;
-        ((ToolStripItem)((CreateResourceManager)form).SaveButton).Enabled = enabled;
-        ((ToolStripItem)((CreateResourceManager)form).NextButton).Enabled = enabled;
-        ((ToolStripItem)((CreateResourceManager)form).PreviousButton).Enabled = enabled;
-        ((ToolStripItem)((CreateResourceManager)form).RefreshButton).Enabled = enabled;
-        ((ToolStripItem)((CreateResourceManager)form).ZoomInButton).Enabled = !enabled;
-        ((ToolStripItem)((CreateResourceManager)form).ZoomOutButton).Enabled = !enabled;
+        ((ToolStripItem)((MainForm)form).PlayButton).Enabled = enabled;
+        ((ToolStripItem)((MainForm)form).PauseButton).Enabled = !enabled;
+        ((ToolStripItem)((MainForm)form).StopButton).Enabled = !enabled;
+        ((ToolStripItem)((MainForm)form).SaveButton).Enabled = enabled;
+        ((ToolStripItem)((MainForm)form).NextButton).Enabled = enabled;
+        ((ToolStripItem)((MainForm)form).PreviousButton).Enabled = enabled;
+        ((ToolStripItem)((MainForm)form).RefreshButton).Enabled = enabled;
+        ((ToolStripItem)((MainForm)form).ZoomInButton).Enabled = !enabled;
+        ((ToolStripItem)((MainForm)form).ZoomOutButton).Enabled = !enabled;
     }
 
     public static void OnSlowerClicked(object form, object sender, EventArgs e) { DecreaseSpeed(); }
@@ -149,13 +149,13 @@ public static partial class Module1
     {
         // A pending skip turns this click into a reverse and clears the flag, so the next click
         // toggles pause as usual.
-        if (((OnPreviousClicked)timeline).SkipNextToggle)
+        if (((TimelineControl)timeline).SkipNextToggle)
         {
             Reverse();
-            ((OnPreviousClicked)timeline).SkipNextToggle = false;
+            ((TimelineControl)timeline).SkipNextToggle = false;
             return;
         }
-        ((OnPreviousClicked)timeline).IsPaused = !((OnPreviousClicked)timeline).IsPaused;
+        ((TimelineControl)timeline).IsPaused = !((TimelineControl)timeline).IsPaused;
     }
 
     // Text fonts
@@ -165,15 +165,15 @@ public static partial class Module1
         DisplayOptions.CachedValue = font;
         // The font is stored even when no item list exists; items are refreshed only when a list
         // is present.
-        if (CreateResourceManager.ActiveItems == null) { return; }
-        foreach (DisplayOptions item in CreateResourceManager.ActiveItems) { RefreshItem(item); }
+        if (MainForm.ActiveItems == null) { return; }
+        foreach (DisplayOptions item in MainForm.ActiveItems) { RefreshItem(item); }
     }
     public static Font GetDefaultFont() { return (Font)DisplayOptions.DefaultValue; }
     public static void SetDefaultFont(Font font)
     {
         DisplayOptions.DefaultValue = font;
-        if (CreateResourceManager.ActiveItems == null) { return; }
-        foreach (DisplayOptions item in CreateResourceManager.ActiveItems) { RefreshItem(item); }
+        if (MainForm.ActiveItems == null) { return; }
+        foreach (DisplayOptions item in MainForm.ActiveItems) { RefreshItem(item); }
     }
 
     public static string GetTooltip(object item) { return ((DisplayOptions)item).Tooltip; }
@@ -320,52 +320,52 @@ public static partial class Module1
     public static void OnViewportResized(object control, object sender, EventArgs e) { UpdateLayout(control); }
 
     // Resources
-    public static CultureInfo GetResourceCulture() { return (CultureInfo)OnPlayPauseClicked.ResourceCulture; }
-    public static void SetResourceCulture(CultureInfo culture) { OnPlayPauseClicked.ResourceCulture = culture; }
+    public static CultureInfo GetResourceCulture() { return (CultureInfo)Resources.ResourceCulture; }
+    public static void SetResourceCulture(CultureInfo culture) { Resources.ResourceCulture = culture; }
 
     public static Bitmap GetResourceBitmap1()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(13485, 10143, 6), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(13485, 10143, 6), (CultureInfo)Resources.ResourceCulture);
         return (Bitmap)obj;
     }
     public static Icon GetResourceIcon1()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(44476, 41491, -27 ^ -44), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(44476, 41491, -27 ^ -44), (CultureInfo)Resources.ResourceCulture);
         return (Icon)obj;
     }
     public static Icon GetResourceIcon2()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(2902, 7826, 155), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(2902, 7826, 155), (CultureInfo)Resources.ResourceCulture);
         return (Icon)obj;
     }
     public static Bitmap GetResourceBitmap2()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(64460, 61489, 62), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(64460, 61489, 62), (CultureInfo)Resources.ResourceCulture);
         return (Bitmap)obj;
     }
     public static Bitmap GetResourceBitmap3()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(-32968 ^ -2223, 40183, 94), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(-32968 ^ -2223, 40183, 94), (CultureInfo)Resources.ResourceCulture);
         return (Bitmap)obj;
     }
     public static Bitmap GetResourceBitmap4()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(39743, -38184 ^ -6348, 77), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(39743, -38184 ^ -6348, 77), (CultureInfo)Resources.ResourceCulture);
         return (Bitmap)obj;
     }
     public static Bitmap GetResourceBitmap5()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(51373, 56573, 200), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(51373, 56573, 200), (CultureInfo)Resources.ResourceCulture);
         return (Bitmap)obj;
     }
     public static Icon GetResourceIcon3()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(61860, 9696 ^ 50749, 252), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(61860, 9696 ^ 50749, 252), (CultureInfo)Resources.ResourceCulture);
         return (Icon)obj;
     }
     public static Bitmap GetResourceBitmap6()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(46072 ^ 16512, 58774, 51), (CultureInfo)OnPlayPauseClicked.ResourceCulture);
+        object obj = GetResourceManager().GetObject(DecodeString(46072 ^ 16512, 58774, 51), (CultureInfo)Resources.ResourceCulture);
         return (Bitmap)obj;
     }
 

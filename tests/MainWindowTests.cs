@@ -16,7 +16,7 @@ public class MainWindowTests
     [Fact]
     public void StartBuildsMenusToolbarTextBoxAndTimeline()
     {
-        var main = new CreateResourceManager();
+        var main = new MainForm();
         Assert.Same(main, Module1.GetMainForm());
         Assert.Contains("Options...", ((ToolStripMenuItem)main.EditMenu).DropDownItems.Cast<ToolStripItem>().Select(item => item.Text.Replace("&", "")));
         var toolbar = ((ToolStripItem)main.PlayButton).Owner;

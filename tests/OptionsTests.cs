@@ -10,7 +10,7 @@ public class OptionsTests
     [Fact]
     public void BackgroundGoesToScreenToolbarAndPreviewAndResetClearsIt()
     {
-        var main = new CreateResourceManager();
+        var main = new MainForm();
         var options = new OptionsForm();
         var screens = options.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<ListBox>().Single();
         screens.SelectedIndex = 0;
@@ -52,13 +52,13 @@ public class OptionsTests
     [Fact]
     public void FontIsKeptWithoutItemsAndRefreshesEachItem()
     {
-        new CreateResourceManager();
+        new MainForm();
         var font = new Font(FontFamily.GenericSerif, 20);
         Module1.SetTextFont(font);
         Assert.Same(font, Module1.GetDisplayFont());
 
         var item = new DisplayOptions();
-        CreateResourceManager.ActiveItems = new List<DisplayOptions> { item };
+        MainForm.ActiveItems = new List<DisplayOptions> { item };
         Module1.SetTextFont(new Font(FontFamily.GenericMonospace, 30));
         Assert.True(item.IsEnabled);
         Assert.Equal(30, Module1.GetDisplayFont().Size);

@@ -6,15 +6,15 @@ using Xunit;
 
 public class PlaybackTests
 {
-    private static CreateResourceManager StartShow(string text)
+    private static MainForm StartShow(string text)
     {
-        var main = new CreateResourceManager();
+        var main = new MainForm();
         ((TextBox)main.Canvas).Text = text;
         ((ToolStripItem)main.PlayButton).PerformClick();
         return main;
     }
 
-    private static void Tick(CreateResourceManager main)
+    private static void Tick(MainForm main)
     {
         var timer = (Timer)((Container)main.Components).Components[0];
         Module1.OnTimerTick(main, timer, EventArgs.Empty);
@@ -24,9 +24,9 @@ public class PlaybackTests
     public void PlayScrollsPausesChangesSpeedAndStops()
     {
         var main = StartShow("one\r\ntwo");
-        Assert.Equal(new[] { "one", "two" }, CreateResourceManager.ActiveItems.ConvertAll(item => item.Label));
-        Assert.Equal(1, CreateResourceManager.ActiveItems[1].Index);
-        Assert.IsType<DecodeResourceString>(CreateResourceManager.PendingSelection);
+        Assert.Equal(new[] { "one", "two" }, MainForm.ActiveItems.ConvertAll(item => item.Label));
+        Assert.Equal(1, MainForm.ActiveItems[1].Index);
+        Assert.IsType<ScreenForm>(MainForm.PendingSelection);
         Assert.True(Module1.GetIsActive());
         Assert.False(((ToolStripItem)main.PlayButton).Enabled);
         Assert.True(((ToolStripItem)main.StopButton).Enabled);
@@ -44,7 +44,7 @@ public class PlaybackTests
         Assert.Equal(1000 / 60, ((Timer)((Container)main.Components).Components[0]).Interval);
 
         ((ToolStripItem)main.StopButton).PerformClick();
-        Assert.Null(CreateResourceManager.PendingSelection);
+        Assert.Null(MainForm.PendingSelection);
         Assert.False(Module1.GetIsActive());
         Assert.Equal(0, Module1.GetZoomLevel());
         Assert.True(((ToolStripItem)main.PlayButton).Enabled);
@@ -55,7 +55,7 @@ public class PlaybackTests
     [Fact]
     public void SpeedStaysBetweenOneAndOneHundredForty()
     {
-        new CreateResourceManager();
+        new MainForm();
         for (var i = 0; i < 20; i++) { Module1.IncreaseSpeed(); }
         Assert.Equal(140, Module1.GetSpeed());
         for (var i = 0; i < 20; i++) { Module1.DecreaseSpeed(); }
@@ -66,8 +66,8 @@ public class PlaybackTests
     public void RightClickOnTimelineReversesOnlyDuringAShow()
     {
         Module1.Stop(true);
-        var main = new CreateResourceManager();
-        var timeline = (OnPreviousClicked)main.Timeline;
+        var main = new MainForm();
+        var timeline = (TimelineControl)main.Timeline;
         MainWindowTests.Raise(timeline, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
         MainWindowTests.Raise(timeline, "OnClick", EventArgs.Empty);
         Assert.False(timeline.IsPaused);
@@ -88,12 +88,12 @@ public class PlaybackTests
     public void EscapeOnTheScreenStopsOnceAndStopTwiceIsHarmless()
     {
         var main = StartShow("text");
-        var screen = (DecodeResourceString)CreateResourceManager.PendingSelection;
+        var screen = (ScreenForm)MainForm.PendingSelection;
         Assert.Equal(Module1.GetCurrentScreen().Bounds, screen.Bounds);
         Tick(main);
         MainWindowTests.Raise(screen, "OnKeyDown", new KeyEventArgs(Keys.Escape));
         Assert.True(screen.IsDisposed);
-        Assert.Null(CreateResourceManager.PendingSelection);
+        Assert.Null(MainForm.PendingSelection);
         Assert.Equal(0, Module1.GetZoomLevel());
         Assert.True(((ToolStripItem)main.PlayButton).Enabled);
         Module1.Stop(false);
@@ -107,7 +107,7 @@ public class PlaybackTests
         Tick(main);
         main.Show();
         main.Close();
-        Assert.Null(CreateResourceManager.PendingSelection);
+        Assert.Null(MainForm.PendingSelection);
         Assert.Equal(1, Module1.GetZoomLevel());
         Assert.False(((ToolStripItem)main.PlayButton).Enabled);
     }

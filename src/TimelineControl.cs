@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-public class OnPreviousClicked : UserControl
+public class TimelineControl : UserControl
 {
 	public const int BarWidth = 35;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-public class CreateResourceManager : Form
+public class MainForm : Form
 {
 	public const int DefaultWidth = 150;
 	public const int StepAmount = 10;
@@ -73,7 +73,7 @@ public class CreateResourceManager : Form
 	public static Func<DisplayOptions, int> ItemHeightSelector;
 	public static Func<DisplayOptions, int> ItemOrderSelector;
 
-	public CreateResourceManager()
+	public MainForm()
 	{
 		Module1.InitializeMainForm(this);
 	}

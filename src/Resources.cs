@@ -1,4 +1,4 @@
-public class OnPlayPauseClicked
+public class Resources
 {
     public static object ResourceSource;
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-public class DecodeResourceString : Form
+public class ScreenForm : Form
 {
 	public const string EncodedTitleKey = "29_04_12_14_21_04_17_18_08_14_13";
 	public const string EncodedLabelKey = "33_19_08_18_29_04_12_14";
@@ -18,7 +18,7 @@ public class DecodeResourceString : Form
 	public static Func<Screen, int> ScreenWidthSelector;
 	public static Func<Screen, int> ScreenHeightSelector;
 
-	public DecodeResourceString()
+	public ScreenForm()
 	{
 		// Controls are built by Module1, not by a designer method inside this class.
 		Module1.InitializeScreenForm(this);

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-public class ComputeCrc32 : Form
+public class BaseForm : Form
 {
 	public object Resources;
 	public object Header;
