@@ -10,9 +10,9 @@ public class MainForm : Form
 	public const float ScaleFactor = 3.5f;
 
 	public static bool IsBusy;
-	public static bool IsActive;
+	public static bool IsPlaying;
 	public static List<DisplayOptions> ActiveItems;
-	public static object PendingSelection;
+	public static object ActiveScreenForm;
 	public static bool IsDirty;
 	/// <summary>
 	/// Advance steps a second.
@@ -20,13 +20,13 @@ public class MainForm : Form
 	public static int Speed;
 
 	public object Components;
-	public object Canvas;
+	public object TextBox;
 	public object Timeline;
 	public object PreviousButton;
 	public object ImagePanel;
 	public object SearchBox;
-	public object ZoomInButton;
-	public object ZoomOutButton;
+	public object FasterButton;
+	public object SlowerButton;
 	public object HelpLabel;
 	public object StatusLabel;
 	public object StopButton;
@@ -37,7 +37,7 @@ public class MainForm : Form
 	public object MenuBar;
 	public object RefreshButton;
 	public object SaveButton;
-	public object ZoomLabel;
+	public object ThumbnailLabel;
 	public object ProgressBar;
 	public object TimeLabel;
 	public object FileMenu;
@@ -60,7 +60,7 @@ public class MainForm : Form
 	/// <summary>
 	/// Holds the current text position, which Advance moves by StepSize.
 	/// </summary>
-	public static int ZoomLevel;
+	public static int TextPosition;
 	public static object BufferGraphics;
 	public static object OverlayGraphics;
 	public static Rectangle ClientBounds;

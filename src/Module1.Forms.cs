@@ -30,7 +30,7 @@ public static partial class Module1
 
     public static void ResetPlayback()
     {
-        SetZoomLevel(0);
+        SetTextPosition(0);
         SetStepSize(1);
         SetSpeed(50);
     }
@@ -63,18 +63,18 @@ public static partial class Module1
         main.NextButton = AddButton(toolbar, "Next");
         main.SaveButton = AddButton(toolbar, "Save");
         main.RefreshButton = AddButton(toolbar, "Refresh");
-        main.ZoomInButton = AddButton(toolbar, "Faster");
-        main.ZoomOutButton = AddButton(toolbar, "Slower");
-        main.ZoomLabel = new ToolStripLabel();
-        toolbar.Items.Add((ToolStripItem)main.ZoomLabel);
+        main.FasterButton = AddButton(toolbar, "Faster");
+        main.SlowerButton = AddButton(toolbar, "Slower");
+        main.ThumbnailLabel = new ToolStripLabel();
+        toolbar.Items.Add((ToolStripItem)main.ThumbnailLabel);
 
-        main.Canvas = new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
+        main.TextBox = new TextBox { Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
         var timeline = new TimelineControl { Dock = DockStyle.Bottom, Height = TimelineControl.BarWidth, BackColor = SystemColors.ControlDark };
         main.Timeline = timeline;
         SetActiveTimeline(timeline);
 
         // The fill control is added first, so that it takes what the docked bars leave.
-        main.Controls.Add((Control)main.Canvas);
+        main.Controls.Add((Control)main.TextBox);
         main.Controls.Add(timeline);
         main.Controls.Add(toolbar);
         main.Controls.Add(menuBar);
@@ -83,8 +83,8 @@ public static partial class Module1
         ((ToolStripItem)main.PlayButton).Click += (sender, e) => OnPlayClicked(form, sender, e);
         ((ToolStripItem)main.PauseButton).Click += (sender, e) => OnTimelineClicked(timeline, sender, e);
         ((ToolStripItem)main.StopButton).Click += (sender, e) => OnStopClicked(form, sender, e);
-        ((ToolStripItem)main.ZoomInButton).Click += (sender, e) => OnFasterClicked(form, sender, e);
-        ((ToolStripItem)main.ZoomOutButton).Click += (sender, e) => OnSlowerClicked(form, sender, e);
+        ((ToolStripItem)main.FasterButton).Click += (sender, e) => OnFasterClicked(form, sender, e);
+        ((ToolStripItem)main.SlowerButton).Click += (sender, e) => OnSlowerClicked(form, sender, e);
         timeline.Click += (sender, e) => OnTimelineClicked(timeline, sender, e);
         timeline.MouseDown += (sender, e) => OnTimelineMouseDown(timeline, sender, e);
         main.FormClosing += OnMainFormClosing;
@@ -124,13 +124,13 @@ public static partial class Module1
     /// </summary>
     public static void OnPlayClicked(object form, object sender, EventArgs e)
     {
-        var lines = ((TextBox)((MainForm)form).Canvas).Lines;
+        var lines = ((TextBox)((MainForm)form).TextBox).Lines;
         var items = new List<DisplayOptions>();
         for (var i = 0; i < lines.Length; i++) { items.Add(new DisplayOptions { Label = lines[i], Index = i }); }
         MainForm.ActiveItems = items;
         var screen = new ScreenForm();
-        MainForm.PendingSelection = screen;
-        MainForm.IsActive = true;
+        MainForm.ActiveScreenForm = screen;
+        MainForm.IsPlaying = true;
         GetActiveTimeline().StartTime = DateTime.Now;
         GetActiveTimeline().IsPaused = false;
         SetButtonsEnabled(form, false);
@@ -140,9 +140,9 @@ public static partial class Module1
     public static void OnTimerTick(object form, object sender, EventArgs e)
     {
         ((Timer)sender).Interval = 1000 / GetSpeed();
-        if (!GetIsActive() || GetActiveTimeline().IsPaused) { return; }
+        if (!GetIsPlaying() || GetActiveTimeline().IsPaused) { return; }
         Advance();
-        ((Control)MainForm.PendingSelection).Invalidate();
+        ((Control)MainForm.ActiveScreenForm).Invalidate();
     }
 
     /// <summary>
@@ -158,13 +158,13 @@ public static partial class Module1
     /// </summary>
     public static void Stop(bool closing)
     {
-        var screen = (Form)MainForm.PendingSelection;
+        var screen = (Form)MainForm.ActiveScreenForm;
         // Cleared before the screen closes, so that its FormClosed does not stop again.
-        MainForm.PendingSelection = null;
-        MainForm.IsActive = false;
+        MainForm.ActiveScreenForm = null;
+        MainForm.IsPlaying = false;
         if (screen != null) { screen.Close(); }
         if (closing) { return; }
-        SetZoomLevel(0);
+        SetTextPosition(0);
         SetButtonsEnabled(GetMainForm(), true);
     }
 
@@ -192,7 +192,7 @@ public static partial class Module1
         var font = GetDisplayFont();
         foreach (DisplayOptions item in MainForm.ActiveItems)
         {
-            e.Graphics.DrawString(item.Label, font, Brushes.White, 0, item.Index * font.Height - GetZoomLevel());
+            e.Graphics.DrawString(item.Label, font, Brushes.White, 0, item.Index * font.Height - GetTextPosition());
         }
     }
 
@@ -204,13 +204,13 @@ public static partial class Module1
     public static void OnScreenClosed(object form, object sender, FormClosedEventArgs e)
     {
         // Closed by hand while it is the show's window.
-        if (MainForm.PendingSelection == form) { Stop(false); }
+        if (MainForm.ActiveScreenForm == form) { Stop(false); }
     }
 
     public static void RefreshItem(object item)
     {
         MarkRefreshed((DisplayOptions)item);
-        if (MainForm.PendingSelection != null) { ((Control)MainForm.PendingSelection).Invalidate(); }
+        if (MainForm.ActiveScreenForm != null) { ((Control)MainForm.ActiveScreenForm).Invalidate(); }
     }
 
     /// <summary>
@@ -271,7 +271,7 @@ public static partial class Module1
     public static void ChangeBackground(object form, Image image)
     {
         SetBackgroundImage(image);
-        var label = (ToolStripItem)GetMainForm().ZoomLabel;
+        var label = (ToolStripItem)GetMainForm().ThumbnailLabel;
         SetThumbnailImage(new Bitmap(image, label.Owner.ImageScalingSize));
         ApplyImage(label, GetThumbnailImage());
         ApplyImage(((OptionsForm)form).Preview, GetBackgroundImage());

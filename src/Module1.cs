@@ -17,7 +17,7 @@ public static partial class Module1
     /// </summary>
     public static void SetMainForm(MainForm form) { MainForm.ActiveMainForm = form; }
 
-    public static bool GetIsActive() { return MainForm.IsActive; }
+    public static bool GetIsPlaying() { return MainForm.IsPlaying; }
 
     public static Font GetDisplayFont() { return GetTextFont(); }
 
@@ -32,8 +32,8 @@ public static partial class Module1
         SetBackgroundImage(null);
         SetThumbnailImage(null);
         ResetPlayback();
-        // Runs after SetThumbnailImage(null), so the zoom label is given a null image.
-        ApplyImage(GetMainForm().ZoomLabel, GetThumbnailImage());
+        // Runs after SetThumbnailImage(null), so the thumbnail label is given a null image.
+        ApplyImage(GetMainForm().ThumbnailLabel, GetThumbnailImage());
     }
 
     // Screen to display the text on.
@@ -53,8 +53,8 @@ public static partial class Module1
     public static void SetActiveTimeline(TimelineControl timeline) { MainForm.ActiveTimeline = timeline; }
 
     // Current text position.
-    public static int GetZoomLevel() { return MainForm.ZoomLevel; }
-    public static void SetZoomLevel(int value) { MainForm.ZoomLevel = value; }
+    public static int GetTextPosition() { return MainForm.TextPosition; }
+    public static void SetTextPosition(int value) { MainForm.TextPosition = value; }
 
     // GDI+ custom graphics
     public static Graphics GetBufferGraphics() { return (Graphics)MainForm.BufferGraphics; }
@@ -79,7 +79,7 @@ public static partial class Module1
     /// <summary>
     /// Moves the text position by the current step.
     /// </summary>
-    public static void Advance() { SetZoomLevel(GetZoomLevel() + GetStepSize()); }
+    public static void Advance() { SetTextPosition(GetTextPosition() + GetStepSize()); }
 
     /// <summary>
     /// Pauses the timeline and reverses the scrolling direction.
@@ -87,7 +87,7 @@ public static partial class Module1
     public static void Reverse()
     {
         // With no pending selection this does nothing at all, not even a pause.
-        if (MainForm.PendingSelection == null) { return; }
+        if (MainForm.ActiveScreenForm == null) { return; }
         GetActiveTimeline().IsPaused = true;
         // Negating flips the direction each time, for example 10 becomes -10 and back to 10.
         SetStepSize(-GetStepSize());
@@ -118,8 +118,8 @@ public static partial class Module1
     public static void OnStopClicked(object form, object sender, EventArgs e) { Stop(false); }
 
     /// <summary>
-    /// Play, save, navigation and refresh follow the flag, while pause, stop and zoom take the
-    /// opposite state.
+    /// Play, save, navigation and refresh follow the flag, while pause, stop, faster and slower
+    /// take the opposite state.
     /// </summary>
     public static void SetButtonsEnabled(object form, bool enabled)
     {
@@ -130,8 +130,8 @@ public static partial class Module1
         ((ToolStripItem)((MainForm)form).NextButton).Enabled = enabled;
         ((ToolStripItem)((MainForm)form).PreviousButton).Enabled = enabled;
         ((ToolStripItem)((MainForm)form).RefreshButton).Enabled = enabled;
-        ((ToolStripItem)((MainForm)form).ZoomInButton).Enabled = !enabled;
-        ((ToolStripItem)((MainForm)form).ZoomOutButton).Enabled = !enabled;
+        ((ToolStripItem)((MainForm)form).FasterButton).Enabled = !enabled;
+        ((ToolStripItem)((MainForm)form).SlowerButton).Enabled = !enabled;
     }
 
     public static void OnSlowerClicked(object form, object sender, EventArgs e) { DecreaseSpeed(); }

@@ -22,7 +22,7 @@ public class MainWindowTests
         var toolbar = ((ToolStripItem)main.PlayButton).Owner;
         Assert.IsType<ItemToolStrip>(toolbar);
         Assert.Equal(10, toolbar.Items.Count);
-        Assert.True(((TextBox)main.Canvas).Multiline);
+        Assert.True(((TextBox)main.TextBox).Multiline);
         Assert.Same(main.Timeline, Module1.GetActiveTimeline());
         Assert.Same(Screen.PrimaryScreen, Module1.GetCurrentScreen());
         Assert.Same(Module1.GetDefaultFont(), Module1.GetDisplayFont());

@@ -21,12 +21,12 @@ public class OptionsTests
         Module1.ChangeBackground(options, picture);
         Assert.Same(picture, Module1.GetBackgroundImage());
         Assert.Equal(new Size(16, 16), Module1.GetThumbnailImage().Size);
-        Assert.Same(Module1.GetThumbnailImage(), ((ToolStripItem)main.ZoomLabel).Image);
+        Assert.Same(Module1.GetThumbnailImage(), ((ToolStripItem)main.ThumbnailLabel).Image);
         Assert.Same(picture, ((PictureBox)((ViewportControl)options.Preview).Host).Image);
 
         Module1.Reset();
         Assert.Null(Module1.GetBackgroundImage());
-        Assert.Null(((ToolStripItem)main.ZoomLabel).Image);
+        Assert.Null(((ToolStripItem)main.ThumbnailLabel).Image);
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class PlaybackTests
     private static MainForm StartShow(string text)
     {
         var main = new MainForm();
-        ((TextBox)main.Canvas).Text = text;
+        ((TextBox)main.TextBox).Text = text;
         ((ToolStripItem)main.PlayButton).PerformClick();
         return main;
     }
@@ -26,30 +26,30 @@ public class PlaybackTests
         var main = StartShow("one\r\ntwo");
         Assert.Equal(new[] { "one", "two" }, MainForm.ActiveItems.ConvertAll(item => item.Label));
         Assert.Equal(1, MainForm.ActiveItems[1].Index);
-        Assert.IsType<ScreenForm>(MainForm.PendingSelection);
-        Assert.True(Module1.GetIsActive());
+        Assert.IsType<ScreenForm>(MainForm.ActiveScreenForm);
+        Assert.True(Module1.GetIsPlaying());
         Assert.False(((ToolStripItem)main.PlayButton).Enabled);
         Assert.True(((ToolStripItem)main.StopButton).Enabled);
 
         Tick(main);
         Tick(main);
-        Assert.Equal(2, Module1.GetZoomLevel());
+        Assert.Equal(2, Module1.GetTextPosition());
         ((ToolStripItem)main.PauseButton).PerformClick();
         Tick(main);
-        Assert.Equal(2, Module1.GetZoomLevel());
+        Assert.Equal(2, Module1.GetTextPosition());
         ((ToolStripItem)main.PauseButton).PerformClick();
-        ((ToolStripItem)main.ZoomInButton).PerformClick();
+        ((ToolStripItem)main.FasterButton).PerformClick();
         Tick(main);
         Assert.Equal(60, Module1.GetSpeed());
         Assert.Equal(1000 / 60, ((Timer)((Container)main.Components).Components[0]).Interval);
 
         ((ToolStripItem)main.StopButton).PerformClick();
-        Assert.Null(MainForm.PendingSelection);
-        Assert.False(Module1.GetIsActive());
-        Assert.Equal(0, Module1.GetZoomLevel());
+        Assert.Null(MainForm.ActiveScreenForm);
+        Assert.False(Module1.GetIsPlaying());
+        Assert.Equal(0, Module1.GetTextPosition());
         Assert.True(((ToolStripItem)main.PlayButton).Enabled);
         Tick(main);
-        Assert.Equal(0, Module1.GetZoomLevel());
+        Assert.Equal(0, Module1.GetTextPosition());
     }
 
     [Fact]
@@ -88,13 +88,13 @@ public class PlaybackTests
     public void EscapeOnTheScreenStopsOnceAndStopTwiceIsHarmless()
     {
         var main = StartShow("text");
-        var screen = (ScreenForm)MainForm.PendingSelection;
+        var screen = (ScreenForm)MainForm.ActiveScreenForm;
         Assert.Equal(Module1.GetCurrentScreen().Bounds, screen.Bounds);
         Tick(main);
         MainWindowTests.Raise(screen, "OnKeyDown", new KeyEventArgs(Keys.Escape));
         Assert.True(screen.IsDisposed);
-        Assert.Null(MainForm.PendingSelection);
-        Assert.Equal(0, Module1.GetZoomLevel());
+        Assert.Null(MainForm.ActiveScreenForm);
+        Assert.Equal(0, Module1.GetTextPosition());
         Assert.True(((ToolStripItem)main.PlayButton).Enabled);
         Module1.Stop(false);
         Module1.Stop(true);
@@ -107,8 +107,8 @@ public class PlaybackTests
         Tick(main);
         main.Show();
         main.Close();
-        Assert.Null(MainForm.PendingSelection);
-        Assert.Equal(1, Module1.GetZoomLevel());
+        Assert.Null(MainForm.ActiveScreenForm);
+        Assert.Equal(1, Module1.GetTextPosition());
         Assert.False(((ToolStripItem)main.PlayButton).Enabled);
     }
 }
