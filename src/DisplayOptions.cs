@@ -11,9 +11,9 @@ public class DisplayOptions
 
     public static System.Drawing.Color HighlightColor;
 
-    public static object CachedValue;
+    public static object TextFont;
 
-    public static object DefaultValue;
+    public static object DefaultFont;
 
 	public int Priority;
 	public string Label;

@@ -15,7 +15,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
     public object DefaultAction;
     public OutputKind CurrentState;
     public bool IsOpen;
-    public int PendingCount;
+    public int UpdateCount;
     public bool RefreshPending;
 
     public ItemToolStrip()
@@ -75,7 +75,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
 
     public virtual void BeginRefresh()
     {
-        Module1.ChangePendingCount(this, true);
+        Module1.ChangeUpdateCount(this, true);
     }
 
     public virtual void EndRefresh(bool refresh)
@@ -83,7 +83,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
         // Calling EndRefresh without a matching BeginRefresh throws instead of letting the count
         // go negative.
         if (!Module1.IsUpdating(this)) { throw new NotSupportedException(); }
-        Module1.ChangePendingCount(this, false);
+        Module1.ChangeUpdateCount(this, false);
         if (!Module1.IsUpdating(this) && Module1.GetRefreshPending(this))
         {
             Module1.SetRefreshPending(this, false);

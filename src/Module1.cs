@@ -159,19 +159,19 @@ public static partial class Module1
     }
 
     // Text fonts
-    public static Font GetTextFont() { return (Font)DisplayOptions.CachedValue; }
+    public static Font GetTextFont() { return (Font)DisplayOptions.TextFont; }
     public static void SetTextFont(Font font)
     {
-        DisplayOptions.CachedValue = font;
+        DisplayOptions.TextFont = font;
         // The font is stored even when no item list exists; items are refreshed only when a list
         // is present.
         if (MainForm.ActiveItems == null) { return; }
         foreach (DisplayOptions item in MainForm.ActiveItems) { RefreshItem(item); }
     }
-    public static Font GetDefaultFont() { return (Font)DisplayOptions.DefaultValue; }
+    public static Font GetDefaultFont() { return (Font)DisplayOptions.DefaultFont; }
     public static void SetDefaultFont(Font font)
     {
-        DisplayOptions.DefaultValue = font;
+        DisplayOptions.DefaultFont = font;
         if (MainForm.ActiveItems == null) { return; }
         foreach (DisplayOptions item in MainForm.ActiveItems) { RefreshItem(item); }
     }
@@ -296,10 +296,10 @@ public static partial class Module1
     /// Updates nest, so the strip counts as updating while any BeginRefresh has no matching
     /// EndRefresh.
     /// </summary>
-    public static bool IsUpdating(object strip) { return ((ItemToolStrip)strip).PendingCount > 0; }
-    public static void ChangePendingCount(object strip, bool increase)
+    public static bool IsUpdating(object strip) { return ((ItemToolStrip)strip).UpdateCount > 0; }
+    public static void ChangeUpdateCount(object strip, bool increase)
     {
-        ((ItemToolStrip)strip).PendingCount = ((ItemToolStrip)strip).PendingCount + (increase ? 1 : -1);
+        ((ItemToolStrip)strip).UpdateCount = ((ItemToolStrip)strip).UpdateCount + (increase ? 1 : -1);
     }
 
     public static bool GetRefreshPending(object strip) { return ((ItemToolStrip)strip).RefreshPending; }

@@ -1,38 +1,38 @@
 using System;
 
-public class ValueChangedEventArgs<T0> : EventArgs
+public class ValueChangedEventArgs<T> : EventArgs
 {
     /// <summary>
     /// Both values start at their type default until the constructor sets them.
     /// </summary>
-    public T0 FirstValue = default(T0);
-    public T0 SecondValue = default(T0);
+    public T OldValue = default(T);
+    public T NewValue = default(T);
 
     // Constructor
-    public ValueChangedEventArgs(T0 first, T0 second)
+    public ValueChangedEventArgs(T oldValue, T newValue)
     {
-        // First is the old value and second is the new one, as used by SetIcon.
-        SetFirstValue(first);
-        SetSecondValue(second);
+        // SetIcon passes the icon it replaces and the one it sets.
+        SetOldValue(oldValue);
+        SetNewValue(newValue);
     }
 
-    public T0 GetFirstValue()
+    public T GetOldValue()
     {
-        return FirstValue;
+        return OldValue;
     }
 
-    public void SetFirstValue(T0 value)
+    public void SetOldValue(T value)
     {
-        FirstValue = value;
+        OldValue = value;
     }
 
-    public T0 GetSecondValue()
+    public T GetNewValue()
     {
-        return SecondValue;
+        return NewValue;
     }
 
-    public void SetSecondValue(T0 value)
+    public void SetNewValue(T value)
     {
-        SecondValue = value;
+        NewValue = value;
     }
 }

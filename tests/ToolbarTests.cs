@@ -58,8 +58,8 @@ public class ToolbarTests
         Module1.SetIcon(action, SystemIcons.Information);
         Module1.SetIcon(action, SystemIcons.Information);
         Assert.Equal(1, count);
-        Assert.Same(SystemIcons.Application, raised.GetFirstValue());
-        Assert.Same(SystemIcons.Information, raised.GetSecondValue());
+        Assert.Same(SystemIcons.Application, raised.GetOldValue());
+        Assert.Same(SystemIcons.Information, raised.GetNewValue());
 
         var strip = new ItemToolStrip();
         var activated = 0;
