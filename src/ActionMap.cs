@@ -18,7 +18,7 @@ public class ActionMap : Dictionary<object, IAction>, IActionContainer
     {
     }
 
-    public ActionMap(ActionMap dictionary) : base((IDictionary<object, IAction>) dictionary)
+    public ActionMap(ActionMap dictionary) : base(dictionary)
     {
     }
 

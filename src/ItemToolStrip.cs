@@ -57,7 +57,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
     public virtual bool HasAction(OutputKind kind)
     {
         if (Module1.GetDefaultAction(this) == null) { return false; }
-        if ((object)Module1.GetDefaultAction(this) == this) { return true; }
+        if (Module1.GetDefaultAction(this) == this) { return true; }
         return Module1.GetDefaultAction(this).IsApplicable(kind);
     }
 
@@ -69,7 +69,7 @@ public class ItemToolStrip : ToolStrip, IActionContainer, IAction
     public virtual Image GetImage(OutputKind kind)
     {
         // While the strip is its own default action it has no image of its own.
-        if ((object)Module1.GetDefaultAction(this) == this) { return null; }
+        if (Module1.GetDefaultAction(this) == this) { return null; }
         return Module1.GetDefaultAction(this).GetImage(kind);
     }
 

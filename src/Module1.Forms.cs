@@ -329,7 +329,7 @@ public static partial class Module1
         foreach (ToolStripItem item in toolbar.Items)
         {
             if (ContainsAction(strip, item)) { item.Image = GetActionMap(strip).GetActionImage(item, kind); }
-            else if (toolbar.HasAction(kind) && (object)GetDefaultAction(strip) != toolbar) { item.Image = GetDefaultAction(strip).GetImage(kind); }
+            else if (toolbar.HasAction(kind) && GetDefaultAction(strip) != toolbar) { item.Image = GetDefaultAction(strip).GetImage(kind); }
         }
         toolbar.Invalidate();
     }

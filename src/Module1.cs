@@ -222,7 +222,7 @@ public static partial class Module1
     {
         // Assigning the same instance raises no event, and the event carries both the old and the
         // new icon.
-        if ((object)icon != ((IconAction)action).Icon)
+        if (icon != ((IconAction)action).Icon)
         {
             var oldIcon = (Icon)((IconAction)action).Icon;
             ((IconAction)action).Icon = icon;
@@ -325,48 +325,39 @@ public static partial class Module1
 
     public static Bitmap GetResourceBitmap1()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(13485, 10143, 6), (CultureInfo)Resources.ResourceCulture);
-        return (Bitmap)obj;
+        return (Bitmap)GetResourceManager().GetObject(DecodeString(13485, 10143, 6), GetResourceCulture());
     }
     public static Icon GetResourceIcon1()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(44476, 41491, -27 ^ -44), (CultureInfo)Resources.ResourceCulture);
-        return (Icon)obj;
+        return (Icon)GetResourceManager().GetObject(DecodeString(44476, 41491, -27 ^ -44), GetResourceCulture());
     }
     public static Icon GetResourceIcon2()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(2902, 7826, 155), (CultureInfo)Resources.ResourceCulture);
-        return (Icon)obj;
+        return (Icon)GetResourceManager().GetObject(DecodeString(2902, 7826, 155), GetResourceCulture());
     }
     public static Bitmap GetResourceBitmap2()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(64460, 61489, 62), (CultureInfo)Resources.ResourceCulture);
-        return (Bitmap)obj;
+        return (Bitmap)GetResourceManager().GetObject(DecodeString(64460, 61489, 62), GetResourceCulture());
     }
     public static Bitmap GetResourceBitmap3()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(-32968 ^ -2223, 40183, 94), (CultureInfo)Resources.ResourceCulture);
-        return (Bitmap)obj;
+        return (Bitmap)GetResourceManager().GetObject(DecodeString(-32968 ^ -2223, 40183, 94), GetResourceCulture());
     }
     public static Bitmap GetResourceBitmap4()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(39743, -38184 ^ -6348, 77), (CultureInfo)Resources.ResourceCulture);
-        return (Bitmap)obj;
+        return (Bitmap)GetResourceManager().GetObject(DecodeString(39743, -38184 ^ -6348, 77), GetResourceCulture());
     }
     public static Bitmap GetResourceBitmap5()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(51373, 56573, 200), (CultureInfo)Resources.ResourceCulture);
-        return (Bitmap)obj;
+        return (Bitmap)GetResourceManager().GetObject(DecodeString(51373, 56573, 200), GetResourceCulture());
     }
     public static Icon GetResourceIcon3()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(61860, 9696 ^ 50749, 252), (CultureInfo)Resources.ResourceCulture);
-        return (Icon)obj;
+        return (Icon)GetResourceManager().GetObject(DecodeString(61860, 9696 ^ 50749, 252), GetResourceCulture());
     }
     public static Bitmap GetResourceBitmap6()
     {
-        object obj = GetResourceManager().GetObject(DecodeString(46072 ^ 16512, 58774, 51), (CultureInfo)Resources.ResourceCulture);
-        return (Bitmap)obj;
+        return (Bitmap)GetResourceManager().GetObject(DecodeString(46072 ^ 16512, 58774, 51), GetResourceCulture());
     }
 
     /// <summary>
