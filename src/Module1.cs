@@ -100,7 +100,7 @@ public static partial class Module1
     {
         // Above 10 the speed drops by 10, otherwise it is set to 1, so it never goes below 1; for
         // example 15 becomes 5, then 1.
-        if (GetSpeed() > 10) { SetSpeed(GetSpeed() - 10); return; }
+        if (GetSpeed() > MainForm.StepAmount) { SetSpeed(GetSpeed() - MainForm.StepAmount); return; }
         SetSpeed(1);
     }
 
@@ -112,7 +112,7 @@ public static partial class Module1
         // Speeds of 140 or more are left unchanged, so the limit is reached by steps of 10 from
         // below.
         if (GetSpeed() >= 140) { return; }
-        SetSpeed(GetSpeed() + 10);
+        SetSpeed(GetSpeed() + MainForm.StepAmount);
     }
 
     public static void OnStopClicked(object form, object sender, EventArgs e) { Stop(false); }
