@@ -86,7 +86,7 @@ public static partial class Module1
     /// </summary>
     public static void Reverse()
     {
-        // With no pending selection this does nothing at all, not even a pause.
+        // With no show running this does nothing at all, not even a pause.
         if (MainForm.ActiveScreenForm == null) { return; }
         GetActiveTimeline().IsPaused = true;
         // Negating flips the direction each time, for example 10 becomes -10 and back to 10.
